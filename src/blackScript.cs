@@ -93,7 +93,7 @@ public class blackScript : MonoBehaviour {
             if (temp.Length > 0) {
                 // Stops chasing after bumping another infected figure; movement resumes only after
                 // OnTriggerExit or tempPause.
-                canMove = false;
+                canMove2 = false;
                 //backup
                 int i = 0;
                 float distance = 100;
