@@ -69,10 +69,10 @@ public static class Scenes {
         Wall(0, -4.3f, 12, 1);
         Wall(5.5f, 0, 1, 9);
         Wall(-5.5f, 0, 1, 9);
-        Place(player, -1, -1, 0);
-        Place(healthy, -3, -3, 0);
-        Place(healthy, 3, -3, 0);
-        Place(infected, 0, 3, 180);
+        Place(player, -1, -1);
+        Place(healthy, -3, -3);
+        Place(healthy, 3, -3);
+        Place(infected, 0, 3);
         Place(countdown);
         Place(holder);
     }
@@ -100,12 +100,11 @@ public static class Scenes {
     static void Wall(float x, float z, float width, float depth) {
         GameObject wall = Template("wall");
         wall.AddComponent<Collider>().size = new Vector3(width, 1, depth);
-        Place(wall, x, z, 0);
+        Place(wall, x, z);
     }
 
-    static void Place(GameObject template, float x = 0, float z = 0, float yaw = 0) {
-        GameObject g = (GameObject)Object.Instantiate(template, new Vector3(x, 0, z), new Quaternion());
-        g.transform.Rotate(new Vector3(0, yaw, 0));
+    static void Place(GameObject template, float x = 0, float z = 0) {
+        Object.Instantiate(template, new Vector3(x, 0, z), new Quaternion());
     }
 }
 
