@@ -69,8 +69,8 @@ public class whites : MonoBehaviour {
 
             }
         } else if (backup == true) {
-            // collissionDir is a direction, but LookAt treats it as a world point.
-            transform.LookAt(collissionDir);
+            // collissionDir is a direction, so it faces the point one step along it.
+            transform.LookAt(transform.position + collissionDir);
             // Moves along the bumped object's forward axis until reseter clears backup.
             transform.position = this.transform.position + (collissionDir / 30 * speed) * (Time.deltaTime * 100);
         }
