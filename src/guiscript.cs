@@ -7,7 +7,6 @@ public class guiscript : MonoBehaviour {
     public GameObject restart;
 	// Use this for initialization
 	void Start () {
-        GameObject temp = GameObject.Find("ground");
         Instantiate(restart);
 	}
 	

@@ -126,8 +126,6 @@ public class playerScript : MonoBehaviour {
 				// Cleared so the sound and finisher fire only once.
 				check = false;
 
-			playerScript info = (playerScript)GameObject.Find("playerSystem").GetComponent("playerScript");
-
 			AudioSource.PlayClipAtPoint(soundBeatLevel, transform.position);
 
 			Instantiate(finisher);
