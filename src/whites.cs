@@ -87,7 +87,7 @@ public class whites : MonoBehaviour {
 	}
 	void OnTriggerEnter(Collider c){
         // Turns into an infected figure at the same place and facing, then removes itself.
-        if((c).tag=="black"){
+        if(c.tag=="black"){
             Instantiate(black, transform.position, transform.rotation);
             Destroy(this.gameObject);
         }else if(c.name=="wall"){
